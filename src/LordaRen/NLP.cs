@@ -5,13 +5,13 @@ using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Word;
 
 using Lucene.Net.Search;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 using Lucene.Net.Analysis;
 using Lucene.Net.Store;
 using Lucene.Net.Index;
 using Lucene.Net.Util;
 using Lucene.Net.Analysis.Standard;
-using Lucene.Net.Analysis.Tokenattributes;
+using Lucene.Net.Analysis.TokenAttributes;
 
 using System.IO;
 
@@ -1128,7 +1128,7 @@ namespace LordaRen
 
             LuceneLib.CustomAnalyzer a = new LuceneLib.CustomAnalyzer();
 
-            QueryParser queryParser = new QueryParser(Lucene.Net.Util.Version.LUCENE_29, "synonym", a);
+            QueryParser queryParser = new QueryParser(LuceneVersion.LUCENE_48, "synonym", a);
 
             Lucene.Net.Store.Directory _indexDir;
 
@@ -1155,7 +1155,7 @@ namespace LordaRen
             {
                 try
                 {
-                    _tempReader = IndexReader.Open(_indexDir, true);
+                    _tempReader = DirectoryReader.Open(_indexDir);
                     _tempSearcher = new IndexSearcher(_tempReader);
 
                     Query query = queryParser.Parse(word);
@@ -1193,8 +1193,6 @@ namespace LordaRen
             }
             if (_tempReader != null)
                 _tempReader.Dispose();
-            if(_tempSearcher!=null)
-            _tempSearcher.Dispose();
             if (_indexDir != null)
                 _indexDir.Dispose();
 
@@ -1207,7 +1205,7 @@ namespace LordaRen
         /// expands only some tags, while coarse search puts every synonym in one flat query. A null
         /// field defaults to "contents".
         /// </summary>
-        public static Query Expand(String query, Searcher syns, Analyzer a, Analyzer a_noStemming,
+        public static Query Expand(String query, IndexSearcher syns, Analyzer a, Analyzer a_noStemming,
             String field, float boost, bool isFineSearch, bool includeOrginalTerms)
         {
 
@@ -1218,26 +1216,30 @@ namespace LordaRen
                 field = "contents";
 
             if (a == null)
-                a = new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_29);
+                a = new StandardAnalyzer(LuceneVersion.LUCENE_48);
 
             PorterStemmer1 _stemmer = new PorterStemmer1();
 
-            Lucene.Net.Analysis.TokenStream stream = a.TokenStream(field, new StringReader(query));
-            Lucene.Net.Analysis.TokenStream stream_noStemStream = a_noStemming.TokenStream(field, new StringReader(query));
+            Lucene.Net.Analysis.TokenStream stream = a.GetTokenStream(field, new StringReader(query));
+            Lucene.Net.Analysis.TokenStream stream_noStemStream = a_noStemming.GetTokenStream(field, new StringReader(query));
 
-            ITermAttribute ta = stream_noStemStream.AddAttribute<ITermAttribute>();
+            ICharTermAttribute ta = stream_noStemStream.AddAttribute<ICharTermAttribute>();
 
             // Terms come from the non-stemming analyzer, so the tagging and thesaurus lookups
             // below see the words as typed, after that analyzer's own processing.
+            stream_noStemStream.Reset();
             while (stream_noStemStream.IncrementToken())
             {
-                string txt = ta.Term;
+                string txt = ta.ToString();
                 if (!_originalTerms.Contains(txt))
                 {
                     _originalTerms.Add(txt);
                     terms.Add(txt);
                 }
             }
+            stream_noStemStream.End();
+            stream_noStemStream.Dispose();
+            stream.Dispose();
 
             BooleanQuery queryTop = new BooleanQuery();
 

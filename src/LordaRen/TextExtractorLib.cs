@@ -22,7 +22,7 @@ using Lucene.Net.Index;
 using Lucene.Net.Search;
 using Lucene.Net.Analysis.Standard;
 using Lucene.Net.Analysis;
-using Lucene.Net.QueryParsers;
+using Lucene.Net.QueryParsers.Classic;
 
 namespace LordaRen
 {
