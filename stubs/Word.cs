@@ -1,5 +1,5 @@
 // Stand-in for Word, the host program (Microsoft.Office.Interop.Word): only the members that the
-// add-in calls. The thesaurus answers from thesaurus.txt beside this assembly; documents are read
+// add-in calls. The thesaurus answers from thesaurus.txt in the program's folder; documents are read
 // from .docx files through DocumentFormat.OpenXml.
 using System;
 using System.Collections.Generic;
@@ -26,7 +26,7 @@ namespace Microsoft.Office.Interop.Word
         public SynonymInfo get_SynonymInfo(string Word, ref object LanguageID)
         {
             if (thesaurus == null)
-                thesaurus = LoadThesaurus(Path.Combine(Path.GetDirectoryName(typeof(Application).Assembly.Location), "thesaurus.txt"));
+                thesaurus = LoadThesaurus(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "thesaurus.txt"));
             string word = Word.Trim().ToLowerInvariant();
             // Like Word, an inflected form is looked up under its base form.
             string[] forms = { word, word.TrimEnd('s'), word.EndsWith("ies") ? word.Substring(0, word.Length - 3) + "y" : word,
