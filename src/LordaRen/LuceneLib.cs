@@ -35,7 +35,7 @@ namespace LordaRen
             }
         }
 
-        public static string indexPath(string folder)
+        public static string addinPath(string folder)
         {
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder);
         }
@@ -46,9 +46,9 @@ namespace LordaRen
         /// </summary>
         public static void createMissingIndexes()
         {
-            if (!System.IO.Directory.Exists(indexPath(GlobalVariables.PHRASEBANK_INDEX_FOLDER)))
+            if (!System.IO.Directory.Exists(addinPath(GlobalVariables.PHRASEBANK_INDEX_FOLDER)))
             {
-                writeIndex(GlobalVariables.PHRASEBANK_INDEX_FOLDER, JObject.Parse(File.ReadAllText(indexPath(GlobalVariables.PHRASEBANK_DATA_FILE))).Properties()
+                writeIndex(GlobalVariables.PHRASEBANK_INDEX_FOLDER, JObject.Parse(File.ReadAllText(addinPath(GlobalVariables.PHRASEBANK_DATA_FILE))).Properties()
                     .SelectMany(cat => ((JObject)cat.Value).Properties()
                     .SelectMany(idea => idea.Value.Select(template => new Document {
                         new StringField("category", cat.Name, Field.Store.YES),
@@ -57,9 +57,9 @@ namespace LordaRen
             }
             foreach (string folder in new[] { GlobalVariables.CUSTOM_SYNONYM_INDEX_FOLDER, GlobalVariables.WORDNET_INDEX_FOLDER })
             {
-                if (!System.IO.Directory.Exists(indexPath(folder)))
+                if (!System.IO.Directory.Exists(addinPath(folder)))
                 {
-                    writeIndex(folder, File.ReadAllLines(indexPath(GlobalVariables.SYNONYMS_DATA_FILE)).Where(l => l.Trim() != "")
+                    writeIndex(folder, File.ReadAllLines(addinPath(GlobalVariables.SYNONYMS_DATA_FILE)).Where(l => l.Trim() != "")
                         .Select(group => new Document { new TextField("synonym", group.Trim(), Field.Store.YES) }));
                 }
             }
@@ -67,7 +67,7 @@ namespace LordaRen
 
         private static void writeIndex(string folder, IEnumerable<Document> documents)
         {
-            using (FSDirectory dir = FSDirectory.Open(new DirectoryInfo(indexPath(folder))))
+            using (FSDirectory dir = FSDirectory.Open(new DirectoryInfo(addinPath(folder))))
             using (IndexWriter writer = new IndexWriter(dir, new IndexWriterConfig(LuceneVersion.LUCENE_48, new CustomAnalyzer())))
             {
                 writer.AddDocuments(documents);
@@ -82,8 +82,8 @@ namespace LordaRen
         public static List<string> searchIdeas(string text, string phrasebankFolder, string wordnetFolder, int max)
         {
             List<string> ideas = new List<string>();
-            using (FSDirectory phrasebankDir = FSDirectory.Open(new DirectoryInfo(indexPath(phrasebankFolder))))
-            using (FSDirectory wordnetDir = FSDirectory.Open(new DirectoryInfo(indexPath(wordnetFolder))))
+            using (FSDirectory phrasebankDir = FSDirectory.Open(new DirectoryInfo(addinPath(phrasebankFolder))))
+            using (FSDirectory wordnetDir = FSDirectory.Open(new DirectoryInfo(addinPath(wordnetFolder))))
             using (DirectoryReader phrasebankReader = DirectoryReader.Open(phrasebankDir))
             using (DirectoryReader wordnetReader = DirectoryReader.Open(wordnetDir))
             {

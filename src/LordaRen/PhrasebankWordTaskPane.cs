@@ -66,7 +66,7 @@ namespace LordaRen
     private void PhrasebankWordTaskPane_Load(object sender, EventArgs e)
     {
       // One node a category with one child a subcategory, in the order of the phrase bank file.
-      JObject data = JObject.Parse(System.IO.File.ReadAllText(LuceneLib.indexPath(GlobalVariables.PHRASEBANK_DATA_FILE)));
+      JObject data = JObject.Parse(System.IO.File.ReadAllText(LuceneLib.addinPath(GlobalVariables.PHRASEBANK_DATA_FILE)));
       List<Categories> categories = data.Properties().Select(cat => new Categories(cat.Name, ((JObject)cat.Value).Properties().Select(sub => sub.Name).ToList())).ToList();
       foreach (Categories category in categories)
         treeView.Nodes.Add(category.cat_name, category.cat_name).Nodes.AddRange(category.sub_cats.Select(sub => new TreeNode(sub)).ToArray());

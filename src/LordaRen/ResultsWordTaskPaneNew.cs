@@ -22,6 +22,8 @@ namespace LordaRen
       this.listBoxTemplates.Name = "listBoxTemplates";
       this.listBoxTemplates.Font = new Font(GlobalVariables.PB_FONT, GlobalVariables.PB_SIZE, FontStyle.Regular);
       this.ClientSize = new Size(507, 400);
+      this.StartPosition = FormStartPosition.Manual;
+      this.Location = new Point(520, 0);
       this.Controls.Add(this.listBoxTemplates);
       this.Name = "ResultsWordTaskPaneNew";
       this.Text = "Results";
@@ -36,7 +38,7 @@ namespace LordaRen
       if (clearList)
         listBoxTemplates.Items.Clear();
       this.Text = name;
-      using (FSDirectory dir = FSDirectory.Open(new DirectoryInfo(LuceneLib.indexPath(GlobalVariables.PHRASEBANK_INDEX_FOLDER))))
+      using (FSDirectory dir = FSDirectory.Open(new DirectoryInfo(LuceneLib.addinPath(GlobalVariables.PHRASEBANK_INDEX_FOLDER))))
       using (DirectoryReader reader = DirectoryReader.Open(dir))
       {
         IndexSearcher searcher = new IndexSearcher(reader);

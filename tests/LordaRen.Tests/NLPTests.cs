@@ -73,7 +73,7 @@ namespace LordaRen.Tests
                 new[] { "data", "student", "study", "contrast", "examine", "zebra" }.Select(NLP.posTaggingTemplateSearch));
 
             Assert.Equal(new[] { "research", "investigation", "inquiry" }, NLP.GetSynonyms("study"));
-            string index = LuceneLib.indexPath(GlobalVariables.CUSTOM_SYNONYM_INDEX_FOLDER);
+            string index = LuceneLib.addinPath(GlobalVariables.CUSTOM_SYNONYM_INDEX_FOLDER);
             Directory.Move(index, index + ".moved");
             try
             {
