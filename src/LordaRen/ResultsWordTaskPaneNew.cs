@@ -37,7 +37,6 @@ namespace LordaRen
     {
       if (clearList)
         listBoxTemplates.Items.Clear();
-      this.Text = name;
       using (FSDirectory dir = FSDirectory.Open(new DirectoryInfo(LuceneLib.addinPath(GlobalVariables.PHRASEBANK_INDEX_FOLDER))))
       using (DirectoryReader reader = DirectoryReader.Open(dir))
       {

@@ -39,11 +39,12 @@ namespace LordaRen.Tests
         {
             TreeView tree = AddinHost.Find<TreeView>(phrasebank, "treeView");
 
+            string[] samples = { "Data were collected from a sample of X participants.", "The sample consisted of X students from Y." };
             tree.SelectedNode = tree.Nodes[1].Nodes[0];
-            Assert.Equal(new[] { "Data were collected from a sample of X participants.", "The sample consisted of X students from Y." }, results());
+            Assert.Equal(samples, results());
 
             tree.SelectedNode = tree.Nodes[2];
-            Assert.Equal("Describing samples", host.Addin.adxWordTaskPanesCollectionResults.CurrentTaskPaneInstance.Text);
+            Assert.Equal(samples, results());
         }
 
         [Fact]
