@@ -31,7 +31,7 @@ namespace LordaRen
 
     /// <summary>
     /// Lists the templates stored under the idea name, in the order of the data file; with
-    /// clearList the earlier ones go first.
+    /// clearList the list is emptied first.
     /// </summary>
     public void phraseTemplates(string name, bool clearList)
     {
