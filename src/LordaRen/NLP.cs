@@ -995,7 +995,7 @@ namespace LordaRen
             // match.
             _wordCount = 2;
 
-            Regex regex1 = new Regex(@".*((<[A-Z\|]{0,}PP[A-Z\|]{0,}>))|((<[A-Z\|]{0,}PN[A-Z\|]{0,}>))");
+            Regex regex1 = new Regex(@".*((<[A-Z\|]{0,}PP[A-Z\|]{0,}>)|(<[A-Z\|]{0,}PN[A-Z\|]{0,}>))");
             Regex regex2 = new Regex(@"((<[A-Z\|]{0,}PP[A-Z\|]{0,}>)|(<[A-Z\|]{0,}PN[A-Z\|]{0,}>)|(<[A-Z\|]{0,}AA[A-Z\|]{0,}>)|(<[A-Z\|]{0,}VB[A-Z\|]{0,}>)).*((<[A-Z\|]{0,}PP[A-Z\|]{0,}>)|(<[A-Z\|]{0,}PN[A-Z\|]{0,}>))");
 
             // The backreference splits at each "<XX>word<XX>". The first segment uses regex1, and
@@ -1164,6 +1164,9 @@ namespace LordaRen
                 }
                 catch (Exception exc)
                 {
+                    if (_tempReader != null)
+                        _tempReader.Dispose();
+                    _indexDir.Dispose();
                     return resultTerms;
                 }
             }

@@ -47,6 +47,9 @@ namespace LordaRen.Tests
             Assert.Equal(new[] { "recent strong between ", "link ", "The a the ", "study shows results " },
                 NLP.extractPhrase(NLP.contextFreeText(Sentence, 3, true, true, true, false), 4));
             Assert.Equal(new[] { "a strong link between", " The recent study shows a strong link between the results" }, NLP.extractPhrase(tagged, 5));
+            // A first segment ending in a pronoun keeps its phrase.
+            Assert.Equal(new[] { " Recent strong results show everyone", " Recent strong results show everyone the data" },
+                NLP.extractPhrase(NLP.contextFreeText("Recent strong results show everyone the data.", 2, false, false, false, false), 1));
             // A phrase holding the marker is marked in the full text.
             Assert.Equal("## The aim of this study is to examine@@ the effect of## sample size on the results",
                 NLP.extractPhrase(NLP.contextFreeText("The aim of this study is to examine@@ the effect of sample size on the results.", 2, true, true, true, false), 1).Last());
