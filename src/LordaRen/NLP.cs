@@ -653,7 +653,7 @@ namespace LordaRen
                 }
                 catch ( Exception exc )
                 {
-                    _posTagList = _posTagList = new string[0];
+                    _posTagList = new string[0];
                 }
             }
 
