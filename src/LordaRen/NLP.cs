@@ -46,7 +46,7 @@ namespace LordaRen
         /// </summary>
         public static bool isSynonym(string word)
         {
-            object _lID = (object)WdLanguageID.wdEnglishUS;
+            object _lID = WdLanguageID.wdEnglishUS;
             string wordTemp = Regex.Replace(word, GlobalVariables.RE_WORD_PATTERN, "");
             SynonymInfo meanings;
             try
@@ -71,7 +71,7 @@ namespace LordaRen
         public static List<string> getSynonymList(string word)
         {
             List<string> _synList = new List<string>();
-            object _lID = (object)WdLanguageID.wdEnglishUS;
+            object _lID = WdLanguageID.wdEnglishUS;
             string wordTemp = Regex.Replace(word, GlobalVariables.RE_WORD_PATTERN, "");
             Array meanings;
             try
@@ -108,7 +108,7 @@ namespace LordaRen
             // know is never a noun.
             bool isNoun = false;
             string wordTemp = Regex.Replace(word, GlobalVariables.RE_WORD_PATTERN, "");
-            object _lID = (object)WdLanguageID.wdEnglishUS;
+            object _lID = WdLanguageID.wdEnglishUS;
             SynonymInfo meanings;
             try
             {
@@ -532,7 +532,7 @@ namespace LordaRen
                                             "EE","NN","FF","VB","PN","CN","PP",
                                             "IJ","ID","OO","AA"
                                             };
-            object _lID = (object)WdLanguageID.wdEnglishUS;
+            object _lID = WdLanguageID.wdEnglishUS;
 
             SynonymInfo meanings;
             try
@@ -622,7 +622,7 @@ namespace LordaRen
                                             "EE","NN","FF","VB","PN","CN","PP",
                                             "IJ","ID","OO","AA"
                                             };
-            object _lID = (object)WdLanguageID.wdEnglishUS;
+            object _lID = WdLanguageID.wdEnglishUS;
 
             PorterStemmer1 _stemmer = new PorterStemmer1();
             Array partsOfSpeech;
@@ -749,7 +749,7 @@ namespace LordaRen
             List<string> _temp = new List<string>();
             List<string> frags = extractPhrase(contextFreeText(Regex.Replace(text, "</b>", ""), 2, true, true, true, false), 2);
 
-            foreach (string match in Regex.Matches(text, "</b>.*?</b>").Cast<Match>().Select(m => m.Value).ToArray().Distinct().ToArray())
+            foreach (string match in Regex.Matches(text, "</b>.*?</b>").Cast<Match>().Select(m => m.Value).Distinct().ToArray())
             {
                 // Each distinct marked span is restored by a regex replace of its unmarked text,
                 // so every occurrence of that text in the fragment gets marked.
@@ -765,7 +765,7 @@ namespace LordaRen
             {
                 if (seq.Contains("</b>") && seq.Trim().Length > GlobalVariables.MIN_MULTI_PHRASE_CHAR_COUNT)
                 {
-                    frags[0] = frags[0] + (seq) + " ... ";
+                    frags[0] = frags[0] + seq + " ... ";
                     _count++;
                 }
             }
@@ -895,7 +895,7 @@ namespace LordaRen
 
                 foreach (Match m in matches1)
                 {
-                    s = s + (Regex.Replace(m.Value.ToString(), @"<[A-Z|]+>", "")) + " ";
+                    s = s + (Regex.Replace(m.Value, @"<[A-Z|]+>", "")) + " ";
                 }
                 
                 result.Add(s);
@@ -940,7 +940,7 @@ namespace LordaRen
 
                 foreach (Match m in matches3)
                 {
-                    string _phrase = Regex.Replace(m.Value.ToString(), @"(<XX>).+?(<XX>)", "");
+                    string _phrase = Regex.Replace(m.Value, @"(<XX>).+?(<XX>)", "");
                     s = s + (Regex.Replace(_phrase, @"<[A-Z|]+>", "")) + "  ";
                 }
                 result.Add(s);
@@ -1009,9 +1009,9 @@ namespace LordaRen
                 {
                     foreach (Match m in regex1.Matches(seqLines[i]))
                     {
-                        if (wordRegex.Matches(m.Value.ToString()).Count >= _wordCount)
+                        if (wordRegex.Matches(m.Value).Count >= _wordCount)
                         {
-                            result.Add(Regex.Replace(m.Value.ToString(), @"<[A-Z|]+>", ""));
+                            result.Add(Regex.Replace(m.Value, @"<[A-Z|]+>", ""));
                         }
                     }
                 }
@@ -1019,9 +1019,9 @@ namespace LordaRen
                 {
                     foreach (Match m in regex2.Matches(seqLines[i]))
                     {
-                        if (wordRegex.Matches(m.Value.ToString()).Count >= _wordCount)
+                        if (wordRegex.Matches(m.Value).Count >= _wordCount)
                         {
-                            result.Add(Regex.Replace(m.Value.ToString(), @"<[A-Z|]+>", ""));
+                            result.Add(Regex.Replace(m.Value, @"<[A-Z|]+>", ""));
                         }
                     }
                 }
@@ -1030,9 +1030,9 @@ namespace LordaRen
                     MatchCollection _matches = regex2.Matches(seqLines[i]);
                     foreach (Match m in _matches)
                     {
-                        if (wordRegex.Matches(m.Value.ToString()).Count >= _wordCount)
+                        if (wordRegex.Matches(m.Value).Count >= _wordCount)
                         {
-                            result.Add(Regex.Replace(m.Value.ToString(), @"<[A-Z|]+>", ""));
+                            result.Add(Regex.Replace(m.Value, @"<[A-Z|]+>", ""));
                         }
                     }
                 }

@@ -72,7 +72,7 @@ namespace LordaRen
 
                 // Line breaks inside a match become spaces only for counting; the kept text below
                 // is the original match.
-                string line = Regex.Replace(match.Value.ToString(), "\\n+|\\r+", " ");
+                string line = Regex.Replace(match.Value, "\\n+|\\r+", " ");
 
                 MatchCollection mc_capitalized = search_capitalized.Matches(line);
                 MatchCollection mc_all_capitalized = search_all_capitalized.Matches(line);
@@ -102,7 +102,7 @@ namespace LordaRen
                         && mc_numbers.Count < line.Length / 4
                         )
                     {
-                        new_text = new_text + match.Value.ToString() + "\n";
+                        new_text = new_text + match.Value + "\n";
                     }
                 }
             }
